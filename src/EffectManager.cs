@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class EffectManager : MonoBehaviour
+{
+    public static EffectManager instance;
+    // Use this for initialization
+    void Awake ()
+    {
+        instance = this;
+	}
+
+    void Start () {
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    public EnemyEffect Get()
+    {
+        EnemyEffect effect = null;
+        return effect;
+    }
+
+}

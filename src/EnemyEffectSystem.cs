@@ -1,0 +1,236 @@
+using UnityEngine;
+using System.Collections;
+using DG.Tweening;
+using System.Collections.Generic;
+using System;
+
+public class EnemyEffectSystem
+{
+    public enum EffectStatus { Idle, Following, Spy, Chase, Escape, Attack };
+    private Action OnIdle;
+    private Action OnFollowing;
+    private Action OnEffect;
+    Dictionary<string, EnemyEffect> effcets;
+    EnemyBase enemy;
+    EffectStatus curStatus;
+
+
+
+    public void Do(EffectStatus status)
+    {
+        switch (status)
+        {
+            case EffectStatus.Idle:
+                OnIdle();
+                curStatus = EffectStatus.Idle;
+                break;
+            case EffectStatus.Following:
+                OnFollowing();
+                curStatus = EffectStatus.Following;
+                break;
+            case EffectStatus.Spy:
+                break;
+            case EffectStatus.Chase:
+                break;
+            case EffectStatus.Escape:
+                break;
+            case EffectStatus.Attack:
+                break;
+            default:
+                break;
+        }
+    }
+
+    public static EnemyEffectSystem Create(EnemyBase enemyBase)
+    {
+        EnemyEffectSystem ees = new EnemyEffectSystem { enemy = enemyBase, effcets = new Dictionary<string, EnemyEffect>() };
+        return ees;
+    }
+
+    public void DoChange(EffectStatus status)
+    {
+
+        foreach(KeyValuePair<string, EnemyEffect> kvp in effcets)
+        {
+            switch (status)
+            {
+                case EffectStatus.Idle:
+                    kvp.Value.OnIdle.count = kvp.Value.OnIdle.reCount;
+                    kvp.Value.OnFollowing.reCount = kvp.Value.OnFollowing.count;
+                    kvp.Value.OnFollowing.count = 0;
+
+                    Debug.Log(">Idle:" + kvp.Value.OnIdle.count + " Following Re:" + kvp.Value.OnFollowing.reCount);
+
+                    OnIdle();
+                    break;
+                case EffectStatus.Following:
+                    kvp.Value.OnFollowing.count = kvp.Value.OnFollowing.reCount;
+                    kvp.Value.OnIdle.reCount = kvp.Value.OnIdle.count;
+                    kvp.Value.OnIdle.count = 0;
+
+                    Debug.Log("<Following:" + kvp.Value.OnFollowing.count + " Idle Re:" + kvp.Value.OnIdle.reCount);
+                    OnFollowing();
+                    break;
+                case EffectStatus.Spy:
+                    break;
+                case EffectStatus.Chase:
+                    break;
+                case EffectStatus.Escape:
+                    break;
+                case EffectStatus.Attack:
+                    break;
+                default:
+                    break;
+            }
+        }
+      
+    }
+
+    public void AddEffcet( EnemyEffect effect)
+    {
+        effect.obj = enemy;
+        effcets.Add(effect.effectTag, effect);
+
+        Action temp = () =>
+        {
+            enemy.StartCoroutine(IEffectStart(effect));
+        };
+        temp();
+
+        effect.OnIdleA = () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Idle)); };
+        OnIdle += effect.OnIdleA;
+        OnFollowing += () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Following)); };
+    }
+
+    public void Remove(string eTag)
+    {
+        EnemyEffect temp;
+        if (effcets.TryGetValue(eTag, out temp))
+        {
+            temp.active = false;
+        }
+    }
+
+    public IEnumerator IEffectAttribute(EnemyEffect enemyEffect, EffectStatus status)
+    {
+        if(enemyEffect.active == false)
+        {
+            yield return 0;
+            if(status == EffectStatus.Idle)
+            {
+                if (enemyEffect.OnIdle.count == 0)
+                {
+                    Debug.Log("[Idle Stop]");
+                    Debug.Log(OnIdle);
+                    OnIdle -= enemyEffect.OnIdleA;
+                    Debug.Log(OnIdle);
+                }
+            }
+        }else
+        {
+            switch (status)
+            {
+                case EffectStatus.Idle:
+                    yield return new WaitForSeconds(enemyEffect.OnIdle.interval);
+                    if (enemyEffect.OnIdle.count == 0)
+                    {
+                        Debug.Log("[Idle Stop]");
+                        Debug.Log(OnIdle);
+                        OnIdle -= enemyEffect.OnIdleA;
+                        Debug.Log(OnIdle);
+                        yield return 0;
+                    }
+                    else if (enemyEffect.OnIdle.count == -1)
+                    {
+                        //获取该段效果参数修正
+                      
+                        enemyEffect.OnIdle.attribute = enemyEffect.OnIdle.func();
+                        yield return IEffectAttribute(enemyEffect, EffectStatus.Idle);//递归调用实现每倒计时触发
+
+                    }
+                    else if (enemyEffect.OnIdle.count >= 1)
+                    {
+                        enemyEffect.OnIdle.count -= 1;//持续触发次数减次
+
+                        //获取该段效果参数修正
+                        enemyEffect.OnIdle.attribute = enemyEffect.OnIdle.func();
+                        
+                        yield return IEffectAttribute(enemyEffect,EffectStatus.Idle);//递归调用实现每倒计时触发
+                    }
+                    break;
+                case EffectStatus.Following:
+
+                    yield return new WaitForSeconds(enemyEffect.OnFollowing.interval);
+                    
+                    if (enemyEffect.OnFollowing.count == 0)
+                    {
+                        Debug.Log("[Following Stop]");
+                        yield return 0;
+                    }
+                    else if (enemyEffect.OnFollowing.count == -1)
+                    {
+                        //获取该段效果参数修正
+
+                        enemyEffect.OnFollowing.attribute = enemyEffect.OnFollowing.func();
+
+                        yield return IEffectAttribute(enemyEffect, status);
+                    }
+                    else if (enemyEffect.OnFollowing.count >= 1)
+                    {
+                        enemyEffect.OnFollowing.count -= 1;//持续触发次数减次
+
+                        //获取该段效果参数修正
+                        enemyEffect.OnFollowing.attribute = enemyEffect.OnFollowing.func();
+
+                        yield return IEffectAttribute(enemyEffect, status);//递归调用实现每倒计时触发
+                    }
+                    break;
+                case EffectStatus.Spy:
+                    break;
+                case EffectStatus.Chase:
+                    break;
+                case EffectStatus.Escape:
+                    break;
+                case EffectStatus.Attack:
+                    break;
+                default:
+                    break;
+            }
+        }
+       
+    }
+
+    public IEnumerator IEffectStart(EnemyEffect enemyEffect)
+    {
+       yield return new WaitForSeconds(enemyEffect.OnStart.interval);
+        if (!enemyEffect.active)
+        {
+            yield return 0;
+        }else
+        {
+            if (enemyEffect.OnStart.count == 0)
+            {
+                Debug.Log("[Start Stop]");
+                yield return 0;
+            }
+            else if (enemyEffect.OnStart.count == -1)
+            {
+                //获取该段效果参数修正
+
+                enemyEffect.OnStart.attribute = enemyEffect.OnStart.func();
+
+                yield return IEffectStart(enemyEffect);
+            }
+            else if (enemyEffect.OnStart.count >= 1)
+            {
+                enemyEffect.OnStart.count -= 1;//持续触发次数减次
+
+                //获取该段效果参数修正
+                enemyEffect.OnStart.attribute = enemyEffect.OnStart.func();
+
+                yield return IEffectStart(enemyEffect);//递归调用实现每倒计时触发
+            }
+        }
+       
+    }
+}

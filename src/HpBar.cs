@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class HpBar : MonoBehaviour
+{
+
+    public HpBar()
+    {
+    }
+
+    public virtual void InitBar(int maxValue)
+    {
+    }
+
+    public virtual void DeValue(int value)
+    {
+    }
+}

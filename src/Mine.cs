@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Mine : ItemBase
+{
+    public override void ActiveFunc()
+    {
+        Debug.Log("Mine ");
+    }
+}

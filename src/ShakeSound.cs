@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ShakeSound : MonoBehaviour
+{
+    bool b;
+
+    void ShackDo()
+    {
+        GetComponent<AudioSource>().Play();
+    }
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ShieldInfo : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

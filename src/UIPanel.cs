@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIPanel : MonoBehaviour {
+
+    void Start () {}
+	
+	void Update () {}
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class WeaponManager : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// 黄金罐头
+/// </summary>
+public class YellowTin : ItemBase
+{
+
+    public YellowTin()
+    {
+    }
+
+    public override void ActiveFunc()
+    {
+        Player.instance.StartCoroutine(Player.instance.KeepEp10());
+        Destroy(this.gameObject);
+    }
+}
