@@ -3,6 +3,7 @@ using UnityEngine;
 public class EffectManager : MonoBehaviour
 {
     public static EffectManager instance;
+    int count;
     // Use this for initialization
     void Awake ()
     {
@@ -20,7 +21,7 @@ public class EffectManager : MonoBehaviour
 
     public EnemyEffect Get()
     {
-        EnemyEffect effect = null;
+        EnemyEffect effect = new EnemyEffect { effectTag = "effect" + count++, active = true };
         return effect;
     }
 

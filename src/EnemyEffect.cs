@@ -3,7 +3,6 @@
  * effect attributes.
  */
 using DG.Tweening;
-using Sandbox.MovementTest.Scripts;
 using UnityEngine;
 
 public class EnemyEffect

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 瘦子
+/// </summary>
+public class Thin : GroundEnemy
+{
+    public bool canThrow;//是否可以投掷
+}
