@@ -80,15 +80,15 @@ namespace BehaviorDesigner.Runtime
         void Update()
         {
             if (root == null) return;
-            if (!awoken) { awoken = true; Awake(root); }
+            if (!awoken) { awoken = true; AwakeTask(root); }
             Run(root);
         }
 
-        void Awake(Task t)
+        void AwakeTask(Task t)
         {
             t.gameObject = gameObject;
             Call(t.OnAwake);
-            if (t is ParentTask p) foreach (var c in p.children) Awake(c);
+            if (t is ParentTask p) foreach (var c in p.children) AwakeTask(c);
         }
 
         static void Call(System.Action a)

@@ -93,6 +93,7 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+        public override string ToString() => value.ToString();
     }
 
     public static class Mathf
@@ -263,6 +264,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default; }
+        public T[] GetComponents<T>() => components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
         public T GetComponentInChildren<T>()
         {
             T t = GetComponent<T>();
