@@ -86,6 +86,7 @@ public class HPBarX : MonoBehaviour
                 spriteValues[i] = 0;
                 spriteMaxValues[i] = 0;
                 int t = Mathf.Abs(left - spriteValues[i]);
+                left = 0;
                 if (i >= 1)
                 {
                     spriteValues[i - 1] -= t;
@@ -96,6 +97,7 @@ public class HPBarX : MonoBehaviour
                 if (i + 1 == noZeroIndex)
                 {
                     spriteValues[i] -= left;
+                    left = 0;
                 }
 
             }

@@ -71,6 +71,7 @@ public class MultipleHpBar :HpBar
                 spriteValues[i] = 0;
                 spriteMaxValues[i] = 0;
                 int t = Mathf.Abs(left - spriteValues[i]);
+                left = 0;
                 if (i >= 1)
                 {
                     spriteValues[i - 1] -= t;
@@ -81,6 +82,7 @@ public class MultipleHpBar :HpBar
                 if (i + 1 == noZeroIndex)
                 {
                     spriteValues[i] -= left;
+                    left = 0;
                 }
 
             }
