@@ -12,7 +12,7 @@ public class EnemyTests : GameTest
 {
     const string Shoot = "click UICanvas/ControllerPanel/attackPanel/solt8/aButton";
 
-    /// <summary>The task at index of the enemy tree's root child branch (a Sequence), or the child itself.</summary>
+    /// <summary>The root's child at branch of an enemy's tree, or that Sequence's child at index.</summary>
     static T TaskOf<T>(string enemy, int branch, int index = -1) where T : Task
     {
         var child = ((ParentTask)Get<BehaviorTree>(enemy).root).children[branch];
