@@ -111,9 +111,9 @@ public static partial class Scenes
         weapon.GetComponent<WeaponIcon>().weaponName = "Pistol_Gold";
         Go("MidScene", null, typeof(SpriteRenderer), typeof(MidScene)).At(8, 2);
 
+        BuildUICanvas();
         var joystick = BuildJoystick();
         var player = BuildPlayer(joystick);
-        BuildUICanvas();
         BuildFloatCanvas();
         BuildEnemies(player);
     }
