@@ -122,7 +122,7 @@ public class ControllerPlayerAttackPanel : MonoBehaviour {
         {
             if(b== null)
             {
-                break;
+                continue;
             }
 
             if (b.tag == "Skill")
