@@ -51,6 +51,7 @@ public class WeaponIcon : MonoBehaviour
                 //判断是武器技能
                 if (skills[i] && skills[i].info.type == SkillInfo.SkillType.Weapon)
                 {
+                    Player.instance.EventPlayerSkillBusy -= skills[i].ShowOrangeMaskMust;
                     Destroy(skills[i].gameObject);
                 }
             }
