@@ -86,6 +86,7 @@ public static class Commands
 
     static object Convert(string s, Type t)
     {
+        if (s == "-" && !t.IsValueType) return null;
         if (t == typeof(string)) return s;
         if (t.IsEnum) return Enum.Parse(t, s);
         if (t == typeof(GameObject)) return Need(s);
