@@ -178,10 +178,14 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void WhileJumpingOnlySkillsThatAllowItRunAndTheOthersAreMasked()
+    public void PanelSwapAndJumpingBlockSkillsThatDoNotAllowIt()
     {
         var p = Game();
-        Equip((1, 0), (8, 1));
+        Equip((1, 0), (8, 1), (9, 4));
+        Assert.Equal("blocked", Run("click " + Btn(4)).Trim());
+        Run("call UICanvas/ControllerPanel/attackPanel OnCButtonClick");
+        Assert.Equal(("blocked", 1f), (Run("click " + Btn(0)).Trim(), Get<CanvasGroup>("UICanvas/ControllerPanel/attackPanel/skillButtonsBPanel").alpha));
+        Run("call UICanvas/ControllerPanel/attackPanel OnCButtonClick");
         Stick(150, 200);
         Run("wait 0.1");
         Assert.True(Get<AttackButtonX>(Btn(0)).isJumping);
