@@ -77,6 +77,7 @@ public static partial class Scenes
         Register("NinjaSmoking", Effect("NinjaSmoking", Vector2.zero));
         var recover = Register("Recover", Engine.Prefab("Recover", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Recover)));
         recover.tag = "SceneC";
+        recover.GetComponent<Rigidbody2D>().mass = 4; // a Blast impulse of up to 5 then moves it no faster than the player
         recover.AddComponent<CircleCollider2D>().radius = 0.05f;
         Trigger<CircleCollider2D>(Go("pick", recover.transform), c => c.radius = 0.2f);
     }
@@ -134,7 +135,9 @@ public static partial class Scenes
         var thin = Enemy<Thin>("thin", 16, 0.2f, player, EnemyBase.AttackType.LongRange,
             new EnemyBase.EnemyAttribute { maxHp = 120, demage = 13, floatDemage = 0.2f, spyDistance = 5, longRangeAttackDistance = 3, minLongAttackDistance = 1, moveSpeed = 1 });
         thin.canThrow = true;
-        Trigger<BoxCollider2D>(Go("ThinBrick", thin.transform, typeof(ThinBrick)).At(0.4f, 0.3f), c => c.size = new Vector2(0.3f, 0.3f));
+        var brick = Go("ThinBrick", thin.transform, typeof(Rigidbody2D), typeof(ThinBrick)).At(0.4f, 0.3f);
+        brick.GetComponent<Rigidbody2D>().isKinematic = true; // a body of its own: its touches are not the thin's
+        Trigger<BoxCollider2D>(brick, c => c.size = new Vector2(0.3f, 0.3f));
         thin.GetComponent<BehaviorTree>().root = new Selector(
             new Sequence(new CCloseAttack(), new ACloseAttack()),
             new Sequence(new CAttack { enemyObj = thin.gameObject, targetObj = player },

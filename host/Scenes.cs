@@ -251,6 +251,7 @@ public static partial class Scenes
     {
         var go = Engine.Prefab("Gold" + value, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Gold), typeof(BehaviorTree));
         go.tag = "SceneC";
+        go.GetComponent<Rigidbody2D>().mass = 4;
         go.AddComponent<CircleCollider2D>().radius = 0.05f;
         Trigger<CircleCollider2D>(Go("pick", go.transform), c => c.radius = 0.2f);
         go.GetComponent<BehaviorTree>().root = new AGoldFollow();
