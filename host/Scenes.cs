@@ -110,6 +110,8 @@ public static partial class Scenes
         Trigger<BoxCollider2D>(weapon, c => c.size = new Vector2(0.4f, 0.4f));
         weapon.GetComponent<WeaponIcon>().weaponName = "Pistol_Gold";
         Go("MidScene", null, typeof(SpriteRenderer), typeof(MidScene)).At(8, 2);
+        Go("Cube", null, typeof(Rigidbody2D), typeof(CubeGo)).At(-2, 4).GetComponent<Rigidbody2D>().gravityScale = 0;
+        Go("WeaponTest", null, typeof(WeaponTest));
 
         var joystick = BuildJoystick();
         var player = BuildPlayer(joystick);
