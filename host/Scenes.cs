@@ -110,6 +110,8 @@ public static partial class Scenes
         Trigger<BoxCollider2D>(weapon, c => c.size = new Vector2(0.4f, 0.4f));
         weapon.GetComponent<WeaponIcon>().weaponName = "Pistol_Gold";
         Go("MidScene", null, typeof(SpriteRenderer), typeof(MidScene)).At(8, 2);
+        Go("Cube", null, typeof(Rigidbody2D), typeof(CubeGo)).At(-2, 4).GetComponent<Rigidbody2D>().gravityScale = 0;
+        Go("WeaponTest", null, typeof(WeaponTest));
 
         BuildUICanvas();
         var joystick = BuildJoystick();
@@ -251,6 +253,7 @@ public static partial class Scenes
     {
         var go = Engine.Prefab("Gold" + value, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Gold), typeof(BehaviorTree));
         go.tag = "SceneC";
+        go.GetComponent<Rigidbody2D>().mass = 4;
         go.AddComponent<CircleCollider2D>().radius = 0.05f;
         Trigger<CircleCollider2D>(Go("pick", go.transform), c => c.radius = 0.2f);
         go.GetComponent<BehaviorTree>().root = new AGoldFollow();
