@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -39,16 +37,5 @@ public class BuildTests : GameTest
         Assert.True(ray.complete);
         Run("wait 0.04");
         Assert.True(ray == null || ray.obj == null);
-    }
-
-    [Fact]
-    public void MonsterStartsItsEffectSystemAndKeyAAddsEffects()
-    {
-        Start("GameScene");
-        string output = Run("wait 0.02", "key A", "key A");
-        Assert.DoesNotContain("Exception", output);
-        var system = Get<Monster>("Monster").enemyEffectSystem;
-        var effects = (Dictionary<string, EnemyEffect>)typeof(EnemyEffectSystem).GetField("effcets", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
-        Assert.Equal(2, effects.Count);
     }
 }

@@ -213,16 +213,18 @@ public class EnemyTests : GameTest
     public void MonsterKeysAddAnEffectAndSwitchToIdle()
     {
         Start("GameScene");
-        string output = Run("wait 0.02", "key A", "key W");
+        string output = Run("wait 0.02", "key A", "key A", "key W");
+        Assert.DoesNotContain("Exception", output);
         Assert.Contains(">Idle:0 Following Re:0", output);
         Assert.Contains("[Idle Stop]", output);
         var system = Get<Monster>("Monster").enemyEffectSystem;
+        Assert.Equal(2, Effects(system).Count);
         var effect = Effects(system)["effect1"];
         system.Remove("effect1");
         Assert.False(effect.active);
         var fresh = EffectManager.instance.Get();
         var copy = (EnemyEffect)TestJson.JsonToObject(TestJson.ObjToJson(fresh), new EnemyEffect());
-        Assert.Equal(("effect2", true), (copy.effectTag, copy.active));
+        Assert.Equal(("effect3", true), (copy.effectTag, copy.active));
     }
 
     [Fact]

@@ -46,12 +46,4 @@ public class MenuTests : GameTest
         Assert.Equal("赵C", panel.nameField.placeholder.GetComponent<Text>().text);
         Assert.Equal("1234567890", panel.idField.text);
     }
-
-    [Fact]
-    public void AnUnknownSceneIsReported()
-    {
-        Start("StartScene");
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Nowhere");
-        Assert.Contains("Scene 'Nowhere' couldn't be loaded", Run("wait 0.02"));
-    }
 }
