@@ -71,12 +71,13 @@ namespace UnityEngine
             }
         }
 
-        static List<T> Live<T>()
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static List<T> Live<T>()
         {
             var list = new List<T>();
             foreach (var go in new List<GameObject>(LiveObjects()))
                 if (go.activeInHierarchy)
-                    foreach (var c in go.components) if (c is T t) list.Add(t);
+                    foreach (var c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             return list;
         }
 

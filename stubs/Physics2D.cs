@@ -69,14 +69,7 @@ namespace UnityEngine
             return null;
         }
 
-        static List<Collider2D> Colliders()
-        {
-            var list = new List<Collider2D>();
-            foreach (var go in Engine.LiveObjects())
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components) if (c is Collider2D col && col.enabled) list.Add(col);
-            return list;
-        }
+        static List<Collider2D> Colliders() => Engine.Live<Collider2D>().FindAll(c => c.enabled);
 
         /// <summary>How deep b reaches into a (negative: the gap), and the normal that pushes a out of b.</summary>
         static float Penetration(Collider2D a, Vector2 ca, Collider2D b, out Vector2 normal)
@@ -116,11 +109,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders();
-            var bodies = new List<Rigidbody2D>();
-            foreach (var go in Engine.LiveObjects())
-                if (go.activeInHierarchy && go.GetComponent<Rigidbody2D>() is Rigidbody2D rb) bodies.Add(rb);
-
-            foreach (var rb in bodies)
+            foreach (var rb in Engine.Live<Rigidbody2D>())
             {
                 if (!rb.isKinematic) rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y + gravity * rb.gravityScale * dt);
                 rb.position = rb.position + rb.velocity * dt;

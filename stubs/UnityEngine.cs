@@ -199,13 +199,7 @@ namespace UnityEngine
         public override int GetHashCode() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var go in Engine.LiveObjects())
-                if (go.activeInHierarchy) foreach (var c in go.components) if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<T>().ToArray();
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) { if (obj) Engine.destroyQueue.Add(obj); }
