@@ -124,7 +124,7 @@ public static class Commands
     public static string Show(GameObject go)
     {
         var t = go.transform;
-        string s = $"{go.name} tag={go.tag} active={go.activeInHierarchy} position={t.position}\n  children: "
+        string s = $"{go.name} tag={go.tag} active={go.activeInHierarchy} position={t.position} rotation={t.rotation.eulerAngles.z:0.##}\n  children: "
             + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name));
         foreach (var c in go.GetComponents<Component>())
         {

@@ -137,13 +137,15 @@ public static partial class Scenes
         go.tag = "Player";
         go.GetComponent<Rigidbody2D>().mass = 0.1f;
         string[] shot = { "M1911_Attack" };
-        Anim(go, "suit_idle", Ev("suit_stand_shot", shot), Ev("suit_run_shot", shot), Ev("suit_jump_shot", shot),
+        var animator = Anim(go, "suit_idle", Ev("suit_stand_shot", shot), Ev("suit_run_shot", shot), Ev("suit_jump_shot", shot),
             Ev("suit_m1911_sxsj", "M1911_SXSJ_AttackRight", "M1911_SXSJ_AttackLeft"), Ev("suit_m1911_ap", "M1911_AP"),
             Ev("suit_m1911_boom", "M1911_Boom"), Ev("suit_gold_sx", "Gold_SX"), Ev("suit_normal_reHpEP", "Anim_ReMaxHpEp10P"),
             Ev("suit_dead", "Dead"));
+        animator.transitions["repel"] = "suit_repel";
         var body = Go("body", go.transform, typeof(CircleCollider2D));
         body.tag = "Player";
         body.GetComponent<CircleCollider2D>().radius = 0.16f;
+        body.GetComponent<CircleCollider2D>().friction = 0; // the player sets its own velocity: friction doesn't change it
         Go("bloodPoint", go.transform).At(0, 0.3f);
         Go("checkPoint", go.transform).At(0, -0.16f);
         var p = go.GetComponent<Player>();

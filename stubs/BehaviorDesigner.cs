@@ -1,7 +1,8 @@
 // Stand-in for Behavior Designer (BehaviorDesigner.Runtime and .Tasks): tasks, shared variables,
 // Sequence and Selector, and the BehaviorTree component that ticks its tree every Update. Plain rule:
 // conditions are checked again each tick, and a running task that a tick no longer reaches is
-// aborted (OnEnd); a running task is not restarted.
+// aborted (OnEnd); a running task is not restarted. A higher branch takes over only when one of its
+// leading conditions has turned to Success since it last ran, as a lower-priority abort does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,6 +17,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         protected internal GameObject gameObject;
         protected Transform transform => gameObject.transform;
         internal bool running;
+        internal TaskStatus status;
 
         public virtual void OnAwake() { }
         public virtual void OnStart() { }
@@ -104,7 +106,7 @@ namespace BehaviorDesigner.Runtime
             TaskStatus s = TaskStatus.Failure;
             Call(() => s = t.OnUpdate());
             if (s != TaskStatus.Running) { t.running = false; Call(t.OnEnd); }
-            return s;
+            return t.status = s;
         }
 
         static TaskStatus RunSequence(ParentTask p)
@@ -139,17 +141,26 @@ namespace BehaviorDesigner.Runtime
             return TaskStatus.Failure;
         }
 
-        /// <summary>A higher branch takes over when its leading conditions pass.</summary>
+        /// <summary>A higher branch takes over when its leading conditions pass and one of them did not before.</summary>
         static bool Guard(Task t)
         {
-            if (t is Conditional) return Run(t) == TaskStatus.Success;
+            if (t is Conditional) return Turned(t);
             if (!(t is Sequence s) || !(s.children[0] is Conditional)) return false;
+            bool turned = false;
             foreach (var c in s.children)
             {
                 if (!(c is Conditional)) break;
-                if (Run(c) != TaskStatus.Success) return false;
+                if (Turned(c)) turned = true;
+                else if (c.status != TaskStatus.Success) return false;
             }
-            return true;
+            return turned;
+        }
+
+        /// <summary>Runs a condition: true when it now succeeds and its last result was another.</summary>
+        static bool Turned(Task c)
+        {
+            TaskStatus was = c.status;
+            return Run(c) == TaskStatus.Success && was != TaskStatus.Success;
         }
 
         static void Abort(Task t)

@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics, plain: bodies move by their velocity, dynamic ones fall and stop
-// against solid colliders; overlaps of circles and boxes (position + offset; rotation and scale
-// ignored) give the trigger and collision messages. A pair with no Rigidbody2D gives no message.
+// against solid colliders, where friction slows their sliding; overlaps of circles and boxes (position
+// + offset; rotation and scale ignored) give the trigger and collision messages. A pair with no
+// Rigidbody2D gives no message.
 using System;
 using System.Collections.Generic;
 
@@ -22,6 +23,8 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
+        /// <summary>Host: the physics material's friction (Unity's default material has 0.4).</summary>
+        public float friction = 0.4f;
 
         /// <summary>The nearest Rigidbody2D in this object or its parents.</summary>
         public Rigidbody2D attachedRigidbody
@@ -124,7 +127,12 @@ namespace UnityEngine
                         if (depth <= 0) continue;
                         rb.position = rb.position + n * depth;
                         float into = Vector2.Dot(rb.velocity, n);
-                        if (into < 0) rb.velocity = rb.velocity - n * into;
+                        if (into >= 0) continue;
+                        rb.velocity = rb.velocity - n * into;
+                        // Friction takes at most the mixed friction times the push out of the surface.
+                        Vector2 tangent = new Vector2(-n.y, n.x);
+                        float slide = Vector2.Dot(rb.velocity, tangent), grip = -into * MathF.Sqrt(own.friction * other.friction);
+                        rb.velocity = rb.velocity - tangent * Math.Clamp(slide, -grip, grip);
                     }
                 }
             }

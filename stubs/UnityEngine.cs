@@ -475,15 +475,18 @@ namespace UnityEngine
     /// <summary>
     /// Plays named states. Clips are not here, so the host gives each animator its entry state and a
     /// table of state → animation-event methods: the frame after such a state is played, the methods
-    /// are sent to this object and the animator goes back to its entry state.
+    /// are sent to this object and the animator goes back to its entry state. The controller's
+    /// transitions are a table of bool → state: the bool set true plays the state, set false goes
+    /// back from it to the entry state. state and bools are public for the host's show.
     /// </summary>
     public class Animator : Behaviour
     {
         public string entry;
         public Dictionary<string, string[]> events = new Dictionary<string, string[]>();
+        public Dictionary<string, string> transitions = new Dictionary<string, string>();
         public float speed = 1;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        string state;
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public string state;
         int playedFrame;
         bool pending;
 
@@ -500,7 +503,13 @@ namespace UnityEngine
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
-        public void SetBool(string name, bool value) => bools[name] = value;
+        public void SetBool(string name, bool value)
+        {
+            bools[name] = value;
+            if (!transitions.TryGetValue(name, out string to)) return;
+            if (value) Play(to);
+            else if (state == to) Play(entry);
+        }
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
 
         internal void FireEvents()

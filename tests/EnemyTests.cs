@@ -75,6 +75,22 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void ThinInTheAirSpotsOnceAndKeepsItsJump()
+    {
+        Start("GameScene");
+        Run("wait 0.02", "put ninja 40 5", "put mosquito 44 5", "put Monster 48 5", "put thin 3 2");
+        var symbols = new HashSet<GameObject>();
+        Transform canvas = Find("FloatCanvas/Canvas").transform;
+        for (int f = 0; f < 15; f++)
+        {
+            Engine.Step();
+            for (int i = 0; i < canvas.childCount; i++) symbols.Add(canvas.GetChild(i).gameObject);
+        }
+        Assert.Single(symbols);
+        Assert.True(Get<Animator>("thin").GetCurrentAnimatorStateInfo(0).IsName("Thin_AJump"));
+    }
+
+    [Fact]
     public void ConditionsAndRangesFollowTheirDistances()
     {
         Start("GameScene");

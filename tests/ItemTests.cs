@@ -256,21 +256,26 @@ public class ItemTests : GameTest
         Assert.Empty(Object.FindObjectsOfType<Gold>());
         GoldManager.instance.CreateGold(29, new Vector3(1.5f, 0.05f, 0));
         Assert.Equal(new[] { 10, 10, 5, 1, 1, 1, 1 }, System.Array.ConvertAll(Object.FindObjectsOfType<Gold>(), g => g.value));
-        foreach (Gold g in Object.FindObjectsOfType<Gold>()) g.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         Run("wait 0.4");
         Assert.Equal(0, P.gold);
         Run("wait 1.5");
         Assert.Equal(29, P.gold);
 
-        GoldManager.instance.CreateGold(1, new Vector3(6, 0.05f, 0));
-        var coin = Object.FindObjectsOfType<Gold>()[0];
-        coin.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        Run("wait 0.5");
-        Assert.Equal(6, coin.transform.position.x, 2);
-        Run("put Player 3.5 0.16", "wait 0.1");
-        Vector2 v = coin.GetComponent<Rigidbody2D>().velocity;
+        // A far kill's coins come to rest where they fell, then follow the player who walks up.
+        float x = Find("thin").transform.position.x;
+        Run("call thin Dead", "wait 3");
+        Gold[] coins = Object.FindObjectsOfType<Gold>();
+        foreach (Gold g in coins)
+        {
+            Assert.Equal(0, g.GetComponent<Rigidbody2D>().velocity.magnitude, 2);
+            Assert.InRange(g.transform.position.x, x - 1, x + 1);
+        }
+        Run($"put Player {x - 3} 0.16", "touch 200 150", "call Joystick OnPointerDown", "wait 0.2");
+        Vector2 v = coins[0].GetComponent<Rigidbody2D>().velocity;
         Assert.Equal(4, v.magnitude, 2);
         Assert.True(v.x < -3.5f);
+        Run("wait 1");
+        Assert.Equal(46, P.gold);
     }
 
     [Fact]

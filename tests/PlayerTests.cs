@@ -250,7 +250,7 @@ public class PlayerTests : GameTest
         Assert.Equal(36, Object.FindObjectsOfType<Gold360Bullet>().Length);
         Assert.Null(Find("Gold360(Clone)"));
 
-        Run("wait 8", "click " + Btn(2), "wait 0.2", "call Player Play suit_repel", "wait 0.06");
+        Run("wait 8", "click " + Btn(2), "wait 0.2", "call SkillManager Do Anim_Fat_LunZhan2 Monster Player", "wait 0.06");
         Assert.Null(Find("Gold360(Clone)"));
         Assert.InRange(Object.FindObjectsOfType<Gold360Bullet>().Length, 3, 8);
     }
