@@ -11,7 +11,7 @@ public class BloodCup : ItemBase
 
     public override void Remove()
     {
-        StopCoroutine(Do());
+        StopAllCoroutines();
     }
     public override void ActiveFunc()
     {
@@ -22,7 +22,7 @@ public class BloodCup : ItemBase
         for (int i = 0; i < bas.Count; i++)
         {
             if(bas[i]==null)
-                return;
+                continue;
             if(Vector2.Distance(bas[i].gameObject.transform.position,Player.instance.transform.position)<2)
             {
                 float gt = bas[i].attribute.maxHp * 0.2f;

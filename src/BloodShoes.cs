@@ -10,7 +10,7 @@ public class BloodShoes : ItemBase {
 
     public override void Remove()
     {
-        StopCoroutine(Do());
+        StopAllCoroutines();
     }
 
     public IEnumerator Do()

@@ -11,7 +11,7 @@ public class CrystalBottle : ItemBase
 
     public override void Remove()
     {
-        StopCoroutine(Do());
+        StopAllCoroutines();
     }
 
     public override void ActiveFunc()

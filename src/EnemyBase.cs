@@ -45,6 +45,7 @@ public class EnemyBase : MonoBehaviour
     private EnemyAttribute baseAttribute;           //基础属性(基础属性会随等级、buff改变)
     private EnemyAttribute effectAttribute;         //表面上的属性
     public EnemyEffectSystem enemyEffectSystem;
+    private Tweener blackout;                       //定身
 
     public enum ActionStatus
     {
@@ -107,11 +108,12 @@ public class EnemyBase : MonoBehaviour
     public virtual void Msg_Blackout(Msg_Blackout_Parameter par)
     {
         float time = 0;
+        blackout.Kill(true);
         GameObject effect = GameObject.Instantiate(Resources.Load("Gold_SX_Effect")) as GameObject;
         effect.transform.SetParent(transform);
         effect.transform.localPosition = bloodPoint.localPosition + new Vector3(0, 0.25f, 0);
         float moveSpeed = attribute.moveSpeed;
-        DOTween.To(() => { return time; }, x => { time = x; }, 3, 3)
+        blackout = DOTween.To(() => { return time; }, x => { time = x; }, 3, 3)
             .OnStart(() =>
             {
                 attribute.moveSpeed = 0;
@@ -127,7 +129,7 @@ public class EnemyBase : MonoBehaviour
 
     public virtual void Msg_DeHP(Msg_DeHP_Parameter par)
     {
-        if (par.value < 0) return;
+        if (par.value < 0 || attribute.hp <= 0) return;
 
         attribute.hp -= par.value;
 
@@ -217,7 +219,7 @@ public class EnemyBase : MonoBehaviour
         if (openSpy == false)
             return true;
 
-        return (Vector2.Distance(target.transform.position, this.gameObject.transform.position) > attribute.spyDistance);
+        return (Vector2.Distance(target.transform.position, this.gameObject.transform.position) <= attribute.spyDistance);
     }
 
     public virtual bool InAttackRange()
@@ -229,7 +231,7 @@ public class EnemyBase : MonoBehaviour
         }
         else
         {
-            return InLongAttackRange();
+            return InLongAttackRange() || (attackType == AttackType.DoubleRange && InCloseAttackRange());
         }
     }
 

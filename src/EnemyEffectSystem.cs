@@ -21,11 +21,11 @@ public class EnemyEffectSystem
         switch (status)
         {
             case EffectStatus.Idle:
-                OnIdle();
+                OnIdle?.Invoke();
                 curStatus = EffectStatus.Idle;
                 break;
             case EffectStatus.Following:
-                OnFollowing();
+                OnFollowing?.Invoke();
                 curStatus = EffectStatus.Following;
                 break;
             case EffectStatus.Spy:
@@ -60,8 +60,6 @@ public class EnemyEffectSystem
                     kvp.Value.OnFollowing.count = 0;
 
                     Debug.Log(">Idle:" + kvp.Value.OnIdle.count + " Following Re:" + kvp.Value.OnFollowing.reCount);
-
-                    OnIdle();
                     break;
                 case EffectStatus.Following:
                     kvp.Value.OnFollowing.count = kvp.Value.OnFollowing.reCount;
@@ -69,7 +67,6 @@ public class EnemyEffectSystem
                     kvp.Value.OnIdle.count = 0;
 
                     Debug.Log("<Following:" + kvp.Value.OnFollowing.count + " Idle Re:" + kvp.Value.OnIdle.reCount);
-                    OnFollowing();
                     break;
                 case EffectStatus.Spy:
                     break;
@@ -83,7 +80,7 @@ public class EnemyEffectSystem
                     break;
             }
         }
-      
+        Do(status);
     }
 
     public void AddEffcet( EnemyEffect effect)
@@ -108,6 +105,7 @@ public class EnemyEffectSystem
         if (effcets.TryGetValue(eTag, out temp))
         {
             temp.active = false;
+            effcets.Remove(eTag);
         }
     }
 
@@ -136,7 +134,7 @@ public class EnemyEffectSystem
                     {
                         Debug.Log("[Idle Stop]");
                         Debug.Log(OnIdle);
-                        OnIdle -= enemyEffect.OnIdleA;
+                        if (curStatus == EffectStatus.Idle) OnIdle -= enemyEffect.OnIdleA;
                         Debug.Log(OnIdle);
                         yield return 0;
                     }

@@ -13,7 +13,7 @@ public class FireShoes : ItemBase
 
     public override void Remove()
     {
-        StopCoroutine(Do());
+        StopAllCoroutines();
     }
     public IEnumerator Do()
     {

@@ -34,7 +34,7 @@ public class GoldSXBullet : MonoBehaviour
                 
                 sb2.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
                 {
-                    value = 30,
+                    value = (int)S1,
                     type = FloatCanvas.NumberType.Yellow
                 });
                 if (sb2.GetComponent<EnemyBase>().attribute.hp >= 0)
@@ -53,7 +53,7 @@ public class GoldSXBullet : MonoBehaviour
                
                 sb2.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
                 {
-                    value = 30,
+                    value = (int)S1,
                     type = FloatCanvas.NumberType.Yellow
                 });
 

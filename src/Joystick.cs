@@ -58,10 +58,10 @@ public class Joystick : MonoBehaviour
         jActive = true;
         debugText.text = "Android";
         touch = Input.GetTouch(Input.touchCount - 1);
-        thumb.transform.position = Input.GetTouch(touch.fingerId).position;
+        thumb.transform.position = touch.position;
         Vector2 v = new Vector2(transform.position.x, transform.position.y);
-        Vector2 dir = (Input.GetTouch(touch.fingerId).position - v).normalized;
-        if (Mathf.Abs(Vector3.Distance(Input.GetTouch(touch.fingerId).position, transform.position)) > aRadius)
+        Vector2 dir = (touch.position - v).normalized;
+        if (Mathf.Abs(Vector3.Distance(touch.position, transform.position)) > aRadius)
         {
             thumb.transform.localPosition = dir * aRadius;
         }
@@ -71,10 +71,14 @@ public class Joystick : MonoBehaviour
     public void OnPointerMove()
     {
         jActive = true;
-        thumb.transform.position = Input.GetTouch(touch.fingerId).position;
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (Input.GetTouch(i).fingerId == touch.fingerId) touch = Input.GetTouch(i);
+        }
+        thumb.transform.position = touch.position;
         Vector2 v = new Vector2(transform.position.x, transform.position.y);
-        Vector2 dir = (Input.GetTouch(touch.fingerId).position - v).normalized;
-        if (Mathf.Abs(Vector3.Distance(Input.GetTouch(touch.fingerId).position, transform.position)) > aRadius)
+        Vector2 dir = (touch.position - v).normalized;
+        if (Mathf.Abs(Vector3.Distance(touch.position, transform.position)) > aRadius)
         {
             thumb.transform.localPosition = dir * aRadius;
         }

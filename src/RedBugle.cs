@@ -23,6 +23,7 @@ public class RedBugle : ItemBase
     public override void Effect()
     {
         demage = Player.instance.attribute.demageValue;
+        actionSpeed = Player.instance.GetComponent<Animator>().speed;
         StartCoroutine(Do());
     }
 
@@ -34,8 +35,9 @@ public class RedBugle : ItemBase
 
     public override void Remove()
     {
+        StopAllCoroutines();
         Player.instance.attribute.demageValue = demage;
-        Player.instance.GetComponent<Animator>().speed /= 1.7f;
+        Player.instance.GetComponent<Animator>().speed = actionSpeed;
 
     }
 
@@ -45,6 +47,7 @@ public class RedBugle : ItemBase
         Player.instance.attribute.demageValue *= 1.7f;
         yield return new WaitForSeconds(15);
         Player.instance.attribute.demageValue = demage;
+        Player.instance.GetComponent<Animator>().speed = actionSpeed;
     }
 
     public IEnumerator Do()

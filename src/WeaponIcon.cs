@@ -40,7 +40,7 @@ public class WeaponIcon : MonoBehaviour
         if (!enable) return;
         // The player is recognised by the tag of the collider's parent, so the touching collider
         // sits on a child of the Player object.
-        if (other && other.transform.parent.tag == "Player")
+        if (other && other.transform.parent && other.transform.parent.tag == "Player")
         {
             //删除Player下已有的武器技能
             AttackButtonX[] skills = UICanvas.instance.controllerPanel.attackPanel.skillButtons;

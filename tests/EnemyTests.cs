@@ -45,6 +45,9 @@ public class EnemyTests : GameTest
         Assert.False(Find("thin/attack").activeSelf);
         Assert.False(Find("thin/hpBar").activeSelf);
         Assert.Equal(new[] { 1, 1, 2, 1 }, new[] { Roots("Gold10(Clone)"), Roots("Gold5(Clone)"), Roots("Gold1(Clone)"), Roots("Recover(Clone)") });
+        // A hit during the dead clip drops nothing more.
+        Hurt("thin", 10);
+        Assert.Equal((1, 1), (dead, Roots("Recover(Clone)")));
         Run("wait 0.04");
         Assert.True(thin == null);
     }
@@ -100,8 +103,10 @@ public class EnemyTests : GameTest
         var spy = TaskOf<CAction>("ninja", 2, 0);
         ninja.transform.position = p + new Vector3(3.9f, 0, 0);
         Assert.Equal(TaskStatus.Success, spy.OnUpdate());
+        Assert.True(ninja.InSpyRange());
         ninja.transform.position = p + new Vector3(4.1f, 0, 0);
         Assert.Equal(TaskStatus.Failure, spy.OnUpdate());
+        Assert.False(ninja.InSpyRange());
         ninja.openSpy = false;
         Assert.Equal(TaskStatus.Success, spy.OnUpdate());
         Assert.False(ninja.InLongAttackRange());
@@ -121,6 +126,9 @@ public class EnemyTests : GameTest
         Assert.True(thin.InAttackRange());
         thin.transform.position = p + new Vector3(0.5f, 0, 0);
         Assert.False(thin.InLongAttackRange());
+        thin.attackType = EnemyBase.AttackType.DoubleRange;
+        thin.isInCloseAttackRange = true;
+        Assert.True(thin.InAttackRange());
         thin.transform.position = p + new Vector3(3.5f, 0, 0);
         Assert.False(thin.InLongAttackRange());
 
@@ -229,7 +237,7 @@ public class EnemyTests : GameTest
     public void MonsterKeysAddAnEffectAndSwitchToIdle()
     {
         Start("GameScene");
-        string output = Run("wait 0.02", "key A", "key A", "key W");
+        string output = Run("wait 0.02", "key W", "key A", "key A", "key W", "wait 0.1", "key W");
         Assert.DoesNotContain("Exception", output);
         Assert.Contains(">Idle:0 Following Re:0", output);
         Assert.Contains("[Idle Stop]", output);
@@ -238,6 +246,8 @@ public class EnemyTests : GameTest
         var effect = Effects(system)["effect1"];
         system.Remove("effect1");
         Assert.False(effect.active);
+        system.AddEffcet(new EnemyEffect { effectTag = "effect1", active = true });
+        Assert.NotSame(effect, Effects(system)["effect1"]);
         var fresh = EffectManager.instance.Get();
         var copy = (EnemyEffect)TestJson.JsonToObject(TestJson.ObjToJson(fresh), new EnemyEffect());
         Assert.Equal(("effect3", true), (copy.effectTag, copy.active));
@@ -250,15 +260,24 @@ public class EnemyTests : GameTest
         Run("wait 0.02");
         var system = Get<Monster>("Monster").enemyEffectSystem;
         var effect = EffectManager.instance.Get();
-        effect.OnIdle.reCount = 2;
+        effect.OnIdle.reCount = 3;
+        effect.OnIdle.interval = 1;
         effect.OnIdle.func = effect.OnFollowing.func = () => default;
         effect.OnFollowing.count = 3;
         system.AddEffcet(effect);
+        system.AddEffcet(EffectManager.instance.Get());
         system.DoChange(EnemyEffectSystem.EffectStatus.Idle);
-        Assert.Equal((2, 0, 3), (effect.OnIdle.count, effect.OnFollowing.count, effect.OnFollowing.reCount));
-        Run("wait 0.1");
-        Assert.Equal(0, effect.OnIdle.count);
+        Assert.Equal((3, 0, 3), (effect.OnIdle.count, effect.OnFollowing.count, effect.OnFollowing.reCount));
+        // With two effects listed, each still ticks once an interval.
+        Run("wait 1.02");
+        Assert.Equal(2, effect.OnIdle.count);
+        Run("wait 0.5");
         system.DoChange(EnemyEffectSystem.EffectStatus.Following);
-        Assert.Equal((3, 0, 0), (effect.OnFollowing.count, effect.OnIdle.count, effect.OnIdle.reCount));
+        Assert.Equal((3, 0, 2), (effect.OnFollowing.count, effect.OnIdle.count, effect.OnIdle.reCount));
+        // The idle wait that ends while Following keeps its handler, so Idle picks up the saved count.
+        Run("wait 1");
+        system.DoChange(EnemyEffectSystem.EffectStatus.Idle);
+        Run("wait 1.02");
+        Assert.Equal(1, effect.OnIdle.count);
     }
 }

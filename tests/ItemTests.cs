@@ -97,13 +97,18 @@ public class ItemTests : GameTest
         P.attribute.hp = 41;
         Run("wait 5.02");
         Assert.Equal((56, 102), (P.attribute.hp, P.attribute.maxHp));
+        Object.Destroy(Find("thin"));
         Run("wait 16");
-        Still("thin", 30);
         Still("ninja", 1);
         int hp = P.attribute.hp;
+        // The destroyed thin, listed after the ninja, is passed over.
         Run("click " + Buttons + "/itemSolt0/BloodCup(Clone)", "wait 0.02");
         Assert.Equal(80, Get<EnemyBase>("ninja").attribute.hp);
         Assert.Equal(hp + 3, P.attribute.hp);
+        Button(0).GetComponent<ItemBase>().Remove();
+        P.attribute.hp = 50;
+        Run("wait 5.1");
+        Assert.Equal(50, P.attribute.hp);
 
         Equipped(4, 1);
         P.attribute.hp = 40; P.attribute.ep = 40;
@@ -113,6 +118,11 @@ public class ItemTests : GameTest
         Assert.Equal(42, P.attribute.hp);
         Run("wait 28.5", "click " + Buttons + "/itemSolt0/CrystalBottle(Clone)");
         Assert.Equal((100, 100), (P.attribute.hp, P.attribute.ep));
+        Button(0).GetComponent<ItemBase>().Remove();
+        Button(1).GetComponent<ItemBase>().Remove();
+        P.attribute.hp = 40; P.attribute.ep = 40;
+        Run("touch 250 150", "call Joystick OnPointerDown", "wait 2", "call Joystick OnPointerUP", "touch");
+        Assert.Equal((40, 40), (P.attribute.hp, P.attribute.ep));
     }
 
     [Fact]
@@ -123,12 +133,17 @@ public class ItemTests : GameTest
         Run("wait 1.5");
         Assert.Equal(98, ninja.attribute.hp);
         Assert.Equal(10.8f, P.attribute.demageValue, 3);
+        Run(Open, "wait 0.02");
+        Assert.Equal(1f, P.GetComponent<Animator>().speed);
 
         Equipped(6);
         ninja = Still("ninja", 0.5f);
         Run("wait 2.5");
         Assert.Equal(5, Object.FindObjectsOfType<FireEffect>().Length);
         Assert.Equal(92, ninja.attribute.hp);
+        Button(0).GetComponent<ItemBase>().Remove();
+        Run("wait 3.1");
+        Assert.Empty(Object.FindObjectsOfType<FireEffect>());
 
         Equipped(5, 2);
         ninja = Still("ninja", 1);
@@ -175,7 +190,7 @@ public class ItemTests : GameTest
         Run("click " + Buttons + "/itemSolt2/RedBugle(Clone)");
         Assert.Equal((1.7f, 17f), (anim.speed, P.attribute.demageValue));
         Run("wait 15.1");
-        Assert.Equal(10f, P.attribute.demageValue);
+        Assert.Equal((1f, 10f), (anim.speed, P.attribute.demageValue));
 
         Run(Open, "wait 0.02");
         Assert.Equal(0, Find(Equip(0)).transform.childCount);

@@ -56,6 +56,14 @@ public class PlayerTests : GameTest
         Assert.True(p.sprite.flipX);
         Assert.Equal(0, p.rigidbody.velocity.x);
 
+        // The finger on the joystick is found by its id, not taken as the touch's index.
+        Input.touches.Add(new Touch { fingerId = 1, position = new Vector2(200, 150) });
+        Run("call Joystick OnPointerDown", "wait 0.1");
+        Assert.Equal(2, p.rigidbody.velocity.x, 3);
+        Input.touches[0] = new Touch { fingerId = 1, position = new Vector2(100, 150) };
+        Run("call Joystick OnPointerMove", "wait 0.1", "touch", "call Joystick OnPointerUP");
+        Assert.Equal(-2, p.rigidbody.velocity.x, 3);
+
         Run("wait 1", "put Player -5.5 0.16");
         Stick(100, 150);
         Run("wait 0.5");
@@ -226,7 +234,9 @@ public class PlayerTests : GameTest
         Equip((0, 0));
         Run("put Player 5.8 0.16", "wait 0.5");
         Assert.NotNull(Find("WeaponIcon"));
-        Run("wait 0.1");
+        GoldManager.instance.CreateGold(1, Vector3.zero);
+        Assert.DoesNotContain("Exception", Run("put Gold1(Clone) 6 0.3", "wait 0.1"));
+        Object.Destroy(Find("Gold1(Clone)"));
         Assert.Null(Find("WeaponIcon"));
         Assert.Equal("Pistol_Gold", p.weaponName);
         Assert.Equal("Pistol_Gold", Get<ControllerPlayerInfoPanel>(Info).weaponName);
@@ -238,10 +248,15 @@ public class PlayerTests : GameTest
         Equip((0, 0), (1, 1), (2, 2));
         var ninja = Get<EnemyBase>("ninja");
         Run("put ninja 8.8 0.2", "click " + Btn(0), "wait 0.1");
-        Assert.True(ninja.attribute.hp < 100 && (100 - ninja.attribute.hp) % 30 == 0);
+        // Its two colliders take a hit each of demageValue 10 ± 10%, ×1.5 on a crit.
+        Assert.InRange(100 - ninja.attribute.hp, 18, 32);
         Assert.Equal(0, ninja.attribute.moveSpeed);
         Assert.True(p.skillBusy);
-        Run("wait 3");
+        Run("wait 1");
+        ninja.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter { time = 3 });
+        Run("wait 2");
+        Assert.Equal(0, ninja.attribute.moveSpeed);
+        Run("wait 1.1");
         Assert.Equal(1, ninja.attribute.moveSpeed);
 
         Run("click " + Btn(1), "wait 0.04");
