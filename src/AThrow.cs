@@ -46,6 +46,7 @@ public class AThrow : Wait
             enemyBase.animator.Play(animPreThrow.Value, 0, float.NegativeInfinity);
         }).OnComplete(() =>
         {
+            enemyBase.rigidbody.velocity = new Vector2(0, 0);
             float t2 = 0;
             tw2 = DOTween.To(() => t2, x => t2 = x, animThrowEndTime, animThrowEndTime).OnStart(() =>
             {

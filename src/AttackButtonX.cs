@@ -104,12 +104,12 @@ public class AttackButtonX : Button,IPointerClickHandler
             for (int i = 0;i<buttons.Length;i++)
             {
                 if (buttons[i] == null) continue;
-                if(gameObject.name == buttons[i].gameObject.name)
+                if(buttons[i] == this)
                 {
-                    interactable = true;
+                    buttons[i].interactable = true;
                 }else
                 {
-                    interactable = false;
+                    buttons[i].interactable = false;
                 }
             }
         }else

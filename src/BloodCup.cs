@@ -54,6 +54,6 @@ public class BloodCup : ItemBase
             type = FloatCanvas.NumberTypeX.MGreen
         }
         );
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

@@ -27,6 +27,6 @@ public class BloodShoes : ItemBase {
 
         yield return new WaitForSeconds(0.5f);
 
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

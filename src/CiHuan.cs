@@ -36,6 +36,6 @@ public class CiHuan : ItemBase
             }
         }
         yield return new WaitForSeconds(1);
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

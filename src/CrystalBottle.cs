@@ -49,6 +49,6 @@ public class CrystalBottle : ItemBase
 
         yield return new WaitForSeconds(1.5f);
 
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

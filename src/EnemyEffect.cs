@@ -18,6 +18,7 @@ public class EnemyEffect
     /// A bare callback, separate from the typed OnIdle attribute.
     /// </summary>
     public System.Action OnIdleA;
+    public System.Action OnFollowingA;
     public EffectAttribute<EnemyBase.EnemyAttribute> OnStart;
     public EffectAttribute<EnemyBase.EnemyAttribute> OnIdle;
     public EffectAttribute<EnemyBase.EnemyAttribute> OnFollowing;

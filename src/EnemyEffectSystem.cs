@@ -96,7 +96,8 @@ public class EnemyEffectSystem
 
         effect.OnIdleA = () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Idle)); };
         OnIdle += effect.OnIdleA;
-        OnFollowing += () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Following)); };
+        effect.OnFollowingA = () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Following)); };
+        OnFollowing += effect.OnFollowingA;
     }
 
     public void Remove(string eTag)
@@ -116,13 +117,14 @@ public class EnemyEffectSystem
             yield return 0;
             if(status == EffectStatus.Idle)
             {
-                if (enemyEffect.OnIdle.count == 0)
-                {
-                    Debug.Log("[Idle Stop]");
-                    Debug.Log(OnIdle);
-                    OnIdle -= enemyEffect.OnIdleA;
-                    Debug.Log(OnIdle);
-                }
+                Debug.Log("[Idle Stop]");
+                Debug.Log(OnIdle);
+                OnIdle -= enemyEffect.OnIdleA;
+                Debug.Log(OnIdle);
+            }
+            else if (status == EffectStatus.Following)
+            {
+                OnFollowing -= enemyEffect.OnFollowingA;
             }
         }else
         {
@@ -163,6 +165,7 @@ public class EnemyEffectSystem
                     if (enemyEffect.OnFollowing.count == 0)
                     {
                         Debug.Log("[Following Stop]");
+                        if (curStatus == EffectStatus.Following) OnFollowing -= enemyEffect.OnFollowingA;
                         yield return 0;
                     }
                     else if (enemyEffect.OnFollowing.count == -1)

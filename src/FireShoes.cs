@@ -24,6 +24,6 @@ public class FireShoes : ItemBase
         }
 
         yield return new WaitForSeconds(0.5f);
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

@@ -38,6 +38,7 @@ public class ItemButton : Button
                     {
                         transform.GetChild(0).GetComponent<Image>().fillAmount = 1 - ts / coolTime;
                     }
+                    timer = ts;
                 }).SetUpdate(true).SetEase(Ease.Linear).OnKill(() =>
                 {
                     timer = ts;

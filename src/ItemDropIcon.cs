@@ -25,7 +25,7 @@ public class ItemDropIcon : MonoBehaviour
     {
         if (other)
         {
-            if (other.transform.parent.tag == "Player")
+            if (other.transform.parent && other.transform.parent.tag == "Player")
             {
                 UICanvas.instance.playerPanel.playerItemsPanel.AddItemInBag(id);
                 Destroy(this.gameObject);

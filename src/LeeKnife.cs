@@ -19,7 +19,7 @@ public class LeeKnife : ItemBase {
     public override void Remove()
     {
         Animator anim = Player.instance.GetComponent<Animator>();
-        anim.speed = 1f;
+        anim.speed = actionSpeed;
         Player.instance.attribute.demageValue = demage;
     }
 

@@ -185,7 +185,7 @@ public class Player : MonoBehaviour {
         }
         if(transform.position.x > 26.94f)
         {
-            float x = 27.05f - Mathf.Abs(transform.position.x);
+            float x = 26.94f - Mathf.Abs(transform.position.x);
             transform.GetChild(0).transform.localPosition = new Vector3(x, 0, 0);
         }
     }
@@ -512,7 +512,7 @@ public class Player : MonoBehaviour {
         jump = !x;
         jumpD = 0.1375f * attribute.jumpHeight;
         yield return new WaitForSeconds(jumpD);
-        yield return JumpTime(jump);
+        StartCoroutine(JumpTime(jump));
     }
 
     // Use Mobile

@@ -69,6 +69,6 @@ public class RedBugle : ItemBase
         {
             Player.instance.attribute.demageValue = demage;
         }
-        yield return Do();
+        StartCoroutine(Do());
     }
 }

@@ -24,7 +24,7 @@ public class StrongFruit : ItemBase
     {
         Player.instance.Msg_CMaxHP(1);
         yield return new WaitForSeconds(3);
-        yield return Do();
+        StartCoroutine(Do());
     }
 
 

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Json;
 using System.Text;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ public class TestJson : MonoBehaviour
 
     public static string ObjToJson(object obj)
     {
-        DataContractSerializer serializer = new DataContractSerializer(obj.GetType());
+        DataContractJsonSerializer serializer = new DataContractJsonSerializer(obj.GetType());
         MemoryStream ms = new MemoryStream();
         //序列化操作
         serializer.WriteObject(ms, obj);
@@ -22,7 +23,7 @@ public class TestJson : MonoBehaviour
     //反序列化操作
     public static object JsonToObject(string jsonString, object obj)
     {
-        DataContractSerializer serializer = new DataContractSerializer(obj.GetType());
+        DataContractJsonSerializer serializer = new DataContractJsonSerializer(obj.GetType());
         MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
         return serializer.ReadObject(ms);
     }

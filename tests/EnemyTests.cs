@@ -208,8 +208,8 @@ public class EnemyTests : GameTest
         Run("wait 0.5");
         Assert.True(Player.instance.transform.position.x < -0.4f);
 
-        var rolls = Enumerable.Range(0, 50).Select(_ => SkillManager.instance.GetAValue(Find("ninja"))).ToList();
-        Assert.True(rolls.Min() >= 20 && rolls.Max() < 30);
+        var rolls = Enumerable.Range(0, 200).Select(_ => SkillManager.instance.GetAValue(Find("ninja"))).ToList();
+        Assert.Equal((20, 30), (rolls.Min(), rolls.Max()));
     }
 
     [Fact]

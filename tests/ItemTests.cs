@@ -32,7 +32,7 @@ public class ItemTests : GameTest
         Assert.Equal("Mine", Get<ItemIcon>(Equip(1) + "/ItemIcon(Clone)").itemName);
         Run("wait 1", Close, "wait 0.02");
         Assert.Equal(2.6f, P.attribute.moveSpeed, 3);
-        Assert.Equal(1, Button(1).timer, 1);
+        Assert.Equal(5, Button(1).timer, 1);
     }
 
     [Fact]
