@@ -252,11 +252,7 @@ public class PlayerTests : GameTest
         Assert.InRange(100 - ninja.attribute.hp, 18, 32);
         Assert.Equal(0, ninja.attribute.moveSpeed);
         Assert.True(p.skillBusy);
-        Run("wait 1");
-        ninja.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter { time = 3 });
-        Run("wait 2");
-        Assert.Equal(0, ninja.attribute.moveSpeed);
-        Run("wait 1.1");
+        Run("wait 3");
         Assert.Equal(1, ninja.attribute.moveSpeed);
 
         Run("click " + Btn(1), "wait 0.04");
@@ -268,6 +264,15 @@ public class PlayerTests : GameTest
         Run("wait 8", "click " + Btn(2), "wait 0.2", "call SkillManager Do Anim_Fat_LunZhan2 Monster Player", "wait 0.06");
         Assert.Null(Find("Gold360(Clone)"));
         Assert.InRange(Object.FindObjectsOfType<Gold360Bullet>().Length, 3, 8);
+
+        // A second blackout while one holds starts over from the speed before both.
+        ninja.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter { time = 3 });
+        Run("wait 1");
+        ninja.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter { time = 3 });
+        Run("wait 2");
+        Assert.Equal(0, ninja.attribute.moveSpeed);
+        Run("wait 1.1");
+        Assert.Equal(1, ninja.attribute.moveSpeed);
     }
 
     [Fact]
