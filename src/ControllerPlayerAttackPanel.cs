@@ -132,13 +132,13 @@ public class ControllerPlayerAttackPanel : MonoBehaviour {
                 {
                     b.GetComponent<CanvasGroup>().blocksRaycasts = false;
                     b.GetComponent<CanvasGroup>().interactable = false;
-                    b.image.material = grayMaterial as Material ;
+                    b.image.material = grayMaterial;
                 }
                 else
                 {
                     b.GetComponent<CanvasGroup>().blocksRaycasts = true;
                     b.GetComponent<CanvasGroup>().interactable = true;
-                    b.image.material = normalMaterial as Material;
+                    b.image.material = normalMaterial;
                 }
             }
         }

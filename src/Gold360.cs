@@ -46,7 +46,7 @@ public class Gold360 : MonoBehaviour
         r = 2;
         rs = 7.5f;
         float gx = angle;
-        if ((int)type == 0)
+        if (type == RotationType.Left)
         {
             for (int i = 0; i < 18; i++)
             {
@@ -118,7 +118,7 @@ public class Gold360 : MonoBehaviour
         GameObject obj = Instantiate(pObj);
         obj.transform.localPosition = ss + (Vector2)transform.position;
 
-        if ((int)rType == 0)
+        if (rType == RotationType.Left)
         {
             obj.transform.rotation = Quaternion.Euler(0, 0, angle * (gg + 1));
         }

@@ -15,7 +15,7 @@ public class GoldSXBullet : MonoBehaviour
         {
             return;
         }
-        if (((other == null) || (other.gameObject.transform.parent == null)))
+        if (other == null || other.gameObject.transform.parent == null)
         {
             return;
         }

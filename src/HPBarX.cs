@@ -51,7 +51,7 @@ public class HPBarX : MonoBehaviour
 
             if (spriteMaxValues[maxIndex - i] == 0)
             {
-                sprites[maxIndex - i].color = new Color32((byte)(0), (byte)(0), (byte)(0), (byte)(0));
+                sprites[maxIndex - i].color = new Color32(0, 0, 0, 0);
             }
         }
 
@@ -107,7 +107,7 @@ public class HPBarX : MonoBehaviour
         {
             if (spriteValues[i] == 0)
             {
-                sprites[i].color = new Color32((byte)(0), (byte)(0), (byte)(0), (byte)(0));
+                sprites[i].color = new Color32(0, 0, 0, 0);
             }
             else
             {
@@ -159,7 +159,7 @@ public class HPBarX : MonoBehaviour
     {
         for (int i = maxIndex; i >= 1; i--)
         {
-            sprites[i].color = new Color32((byte)(0), (byte)(0), (byte)(0), (byte)(0));
+            sprites[i].color = new Color32(0, 0, 0, 0);
         }
     }
 

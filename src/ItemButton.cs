@@ -63,7 +63,7 @@ public class ItemButton : Button
     {
         itemBase = GetComponent<ItemBase>();
         itemBase.Effect();
-        if (itemBase.effectType != ItemBase.EffectType.Passive && itemBase.itemType == default(ItemBase.ItemType))
+        if (itemBase.effectType != ItemBase.EffectType.Passive && itemBase.itemType == ItemBase.ItemType.Equip)
         {
             float ts = timer;
             tw = DOTween.To(() => { return ts; }, x => { ts = x; }, coolTime, coolTime - timer)

@@ -43,7 +43,7 @@ public class MultipleHpBar :HpBar
 
             if (spriteMaxValues[maxIndex - i] == 0)
             {
-                sprites[maxIndex - i].color = new Color32((byte)(0), (byte)(0), (byte)(0), (byte)(0));
+                sprites[maxIndex - i].color = new Color32(0, 0, 0, 0);
             }
         }
 
@@ -92,7 +92,7 @@ public class MultipleHpBar :HpBar
         {
             if (spriteValues[i] == 0)
             {
-                sprites[i].color = new Color32((byte)(0), (byte)(0), (byte)(0), (byte)(0));
+                sprites[i].color = new Color32(0, 0, 0, 0);
             }
             else
             {

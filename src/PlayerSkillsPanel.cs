@@ -82,7 +82,7 @@ public class PlayerSkillsPanel : MonoBehaviour {
 
     public void SetWeaponSkills(string str)
     {
-        TextAsset data = Resources.Load(str) as TextAsset as TextAsset;
+        TextAsset data = Resources.Load(str) as TextAsset;
         WeaponInfo weaponInfo = JsonUtility.FromJson(data.text, typeof(WeaponInfo)) as WeaponInfo;
 
         for (int i=0;i<8;i++)
@@ -105,7 +105,7 @@ public class PlayerSkillsPanel : MonoBehaviour {
 
     public void SetNormalSkills()
     {
-        TextAsset data = Resources.Load("BaseSkills") as TextAsset as TextAsset;
+        TextAsset data = Resources.Load("BaseSkills") as TextAsset;
         SkillsInfo skillInfo = JsonUtility.FromJson(data.text, typeof(SkillsInfo)) as SkillsInfo;
 
         for (int i = 0; i < 8; i++)

@@ -346,16 +346,16 @@ public class SkillManager : MonoBehaviour
 
         int a = Player.instance.attribute.hp / 2;
 
-        Debug.Log((int)a);
+        Debug.Log(a);
 
         Player.instance.Msg_DeHP(new Player.Msg_DeHP_Parameter
         {
-            value = (int)a,
+            value = a,
             type = FloatCanvas.NumberTypeX.None
         });
         Player.instance.Msg_GetGold(new Player.Msg_GetGold_Parameter
         {
-            value = (int)a
+            value = a
         });
     }
 
