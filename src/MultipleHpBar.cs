@@ -38,7 +38,7 @@ public class MultipleHpBar :HpBar
         maxHP = maxValue;
         SetMultipleBar(maxValue);
 
-        for (int i = 0; i <= 7; i++)
+        for (int i = 0; i <= maxIndex; i++)
         {
 
             if (spriteMaxValues[maxIndex - i] == 0)
