@@ -3,10 +3,6 @@ using UnityEngine;
 public class HpBar : MonoBehaviour
 {
 
-    public HpBar()
-    {
-    }
-
     public virtual void InitBar(int maxValue)
     {
     }

@@ -9,11 +9,6 @@ public class ItemInfoManager : MonoBehaviour
     /// 数据集合
     /// </summary>
     ItemDatas datas;
-    public ItemInfoManager()
-    {
-
-    }
-
     private void Awake()
     {
         instance = this;

@@ -14,11 +14,6 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public ItemIconDatas datas;
 
-    public ItemManager()
-    {
-
-    }
-
     // Use this for initialization
     void Awake()
     {

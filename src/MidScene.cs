@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class MidScene : MonoBehaviour
 {
-    public MidScene()
-    {
-    }
-
     public void Start()
     {
     }

@@ -5,10 +5,6 @@ public class MonsterTooth : ItemBase
     float demage = 0;
     float critScale = 0;
 
-    public MonsterTooth()
-    {
-    }
-
     public override void Effect()
     {
         demage = Player.instance.attribute.demageValue;

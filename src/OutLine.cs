@@ -3,10 +3,6 @@ using UnityEngine;
 public class OutLine : MonoBehaviour
 {
 
-    public OutLine()
-    {
-    }
-
     private void OnTriggerEnter2D(Collider2D other)
     {
     }

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class Purse : ItemBase
 {
-    public Purse()
-    {
-    }
-
     public override void Effect()
     {
         EnemyManager.instance.OnEnemyDead += OnEnemyDead;

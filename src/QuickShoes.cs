@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class QuickShoes : ItemBase
 {
-    public QuickShoes()
-    {
-    }
-
 
     public override void Effect()
     {

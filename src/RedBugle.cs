@@ -10,10 +10,6 @@ public class RedBugle : ItemBase
     float demage;
     float actionSpeed;
 
-    public RedBugle()
-    {
-    }
-
     // Update is called once per frame
     void Update()
     {

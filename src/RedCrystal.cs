@@ -13,11 +13,6 @@ public class RedCrystal : ItemBase
     Vector3 pos = Vector3.zero;
 
 
-    public RedCrystal()
-    {
-
-    }
-
     public override void Effect()
     {
 

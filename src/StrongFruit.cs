@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class StrongFruit : ItemBase
 {
-    public StrongFruit()
-    {
-    }
-
     public override void Effect()
     {
         StartCoroutine(Do());

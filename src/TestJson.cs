@@ -6,8 +6,6 @@ using UnityEngine;
 
 public class TestJson : MonoBehaviour
 {
-    public TestJson() { }
-
     public static string ObjToJson(object obj)
     {
         DataContractJsonSerializer serializer = new DataContractJsonSerializer(obj.GetType());

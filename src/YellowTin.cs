@@ -6,10 +6,6 @@ using UnityEngine;
 public class YellowTin : ItemBase
 {
 
-    public YellowTin()
-    {
-    }
-
     public override void ActiveFunc()
     {
         Player.instance.StartCoroutine(Player.instance.KeepEp10());
