@@ -21,8 +21,7 @@ public class EffectManager : MonoBehaviour
 
     public EnemyEffect Get()
     {
-        EnemyEffect effect = new EnemyEffect { effectTag = "effect" + count++, active = true };
-        return effect;
+        return new EnemyEffect { effectTag = "effect" + count++, active = true };
     }
 
 }

@@ -43,8 +43,7 @@ public class EnemyEffectSystem
 
     public static EnemyEffectSystem Create(EnemyBase enemyBase)
     {
-        EnemyEffectSystem ees = new EnemyEffectSystem { enemy = enemyBase, effcets = new Dictionary<string, EnemyEffect>() };
-        return ees;
+        return new EnemyEffectSystem { enemy = enemyBase, effcets = new Dictionary<string, EnemyEffect>() };
     }
 
     public void DoChange(EffectStatus status)
@@ -88,11 +87,7 @@ public class EnemyEffectSystem
         effect.obj = enemy;
         effcets.Add(effect.effectTag, effect);
 
-        Action temp = () =>
-        {
-            enemy.StartCoroutine(IEffectStart(effect));
-        };
-        temp();
+        enemy.StartCoroutine(IEffectStart(effect));
 
         effect.OnIdleA = () => { enemy.StartCoroutine(IEffectAttribute(effect, EffectStatus.Idle)); };
         OnIdle += effect.OnIdleA;

@@ -33,8 +33,7 @@ public class SkillManager : MonoBehaviour
         int max = (int)(eb.attribute.demage * (eb.attribute.floatDemage + 1));
         int min = (int)(eb.attribute.demage * (1 - eb.attribute.floatDemage));
 
-        int result = UnityEngine.Random.Range(min, max + 1);
-        return result;
+        return UnityEngine.Random.Range(min, max + 1);
     }
 
     public bool mirror = false;
