@@ -50,36 +50,36 @@ public class Gold360 : MonoBehaviour
         {
             for (int i = 0; i < 18; i++)
             {
-                Vector2 xd;
-                xd.x = r * Mathf.Cos(gx * (i + 1) * 3.14f / 180.0f);
-                xd.y = r * Mathf.Sin(gx * (i + 1) * 3.14f / 180.0f);
+                Vector2 pos;
+                pos.x = r * Mathf.Cos(gx * (i + 1) * 3.14f / 180.0f);
+                pos.y = r * Mathf.Sin(gx * (i + 1) * 3.14f / 180.0f);
 
-                Vector2 xdGo;
-                xdGo.x = rs * Mathf.Cos(gx * (i + 1) * 3.14f / 180.0f);
-                xdGo.y = rs * Mathf.Sin(gx * (i + 1) * 3.14f / 180.0f);
+                Vector2 posGo;
+                posGo.x = rs * Mathf.Cos(gx * (i + 1) * 3.14f / 180.0f);
+                posGo.y = rs * Mathf.Sin(gx * (i + 1) * 3.14f / 180.0f);
 
-                xdGo = xdGo + (Vector2)transform.position;
-                possGo.Add(xdGo);
+                posGo = posGo + (Vector2)transform.position;
+                possGo.Add(posGo);
 
-                poss.Add(xd);
+                poss.Add(pos);
             }
         }
         else
         {
             for (int i = 0; i < 18; i++)
             {
-                Vector2 xf;
-                xf.x = r * Mathf.Cos((-180 + gx  * (i + 1)) * 3.14f / 180f);
-                xf.y = r * Mathf.Sin((-180 + gx  * (i + 1)) * 3.14f / 180f);
+                Vector2 pos;
+                pos.x = r * Mathf.Cos((-180 + gx  * (i + 1)) * 3.14f / 180f);
+                pos.y = r * Mathf.Sin((-180 + gx  * (i + 1)) * 3.14f / 180f);
 
-                Vector2 xfGo;
-                xfGo.x = rs * Mathf.Cos((-180 + gx * (i + 1)) * 3.14f / 180f);
-                xfGo.y = rs * Mathf.Sin((-180 + gx * (i + 1)) * 3.14f / 180f);
+                Vector2 posGo;
+                posGo.x = rs * Mathf.Cos((-180 + gx * (i + 1)) * 3.14f / 180f);
+                posGo.y = rs * Mathf.Sin((-180 + gx * (i + 1)) * 3.14f / 180f);
 
-                xfGo = xfGo + (Vector2)transform.position;
-                possGo.Add(xfGo);
+                posGo = posGo + (Vector2)transform.position;
+                possGo.Add(posGo);
 
-                poss.Add(xf);
+                poss.Add(pos);
             }
         }
 
@@ -112,25 +112,25 @@ public class Gold360 : MonoBehaviour
 
     public void GetAndDo(int index)
     {
-        int gg = index % 18;
+        int slot = index % 18;
 
-        Vector2 ss = poss[gg];
+        Vector2 offset = poss[slot];
         GameObject obj = Instantiate(pObj);
-        obj.transform.localPosition = ss + (Vector2)transform.position;
+        obj.transform.localPosition = offset + (Vector2)transform.position;
 
         if (rType == RotationType.Left)
         {
-            obj.transform.rotation = Quaternion.Euler(0, 0, angle * (gg + 1));
+            obj.transform.rotation = Quaternion.Euler(0, 0, angle * (slot + 1));
         }
         else
         {
-            obj.transform.rotation = Quaternion.Euler(0, 0, angle * (gg + 1));
+            obj.transform.rotation = Quaternion.Euler(0, 0, angle * (slot + 1));
             var s = obj.transform.rotation.eulerAngles;
             Vector3 a = new Vector3(0, 0, -180);
             s = s - a;
             obj.transform.rotation = Quaternion.Euler(s);
         }
-        obj.GetComponent<Gold360Bullet>().vPos = possGo[gg];
+        obj.GetComponent<Gold360Bullet>().vPos = possGo[slot];
         obj.GetComponent<Gold360Bullet>().Do(true);
     }
 

@@ -7,7 +7,7 @@ public class Gold360Bullet : PlayerBullet {
 
     public Tweener twX;
 
-    bool b;
+    bool hit;
 
     public override void Do(bool b)
     {
@@ -18,7 +18,7 @@ public class Gold360Bullet : PlayerBullet {
     }
     public void OnTriggerEnter2D(Collider2D other)
     {
-        if (b)
+        if (hit)
             return;
         if (other == null || other.gameObject.transform.parent == null)
             return;
@@ -26,7 +26,7 @@ public class Gold360Bullet : PlayerBullet {
         GameObject demage = other.gameObject.transform.parent.gameObject;
         if (demage.tag == "Enemy")
         {
-            b = true;
+            hit = true;
             demage.SendMessage("Msg_DeHP",
                 new EnemyBase.Msg_DeHP_Parameter
                 {

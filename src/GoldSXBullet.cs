@@ -19,27 +19,27 @@ public class GoldSXBullet : MonoBehaviour
         {
             return;
         }
-        var sb2 = other.gameObject.transform.parent.gameObject;
-        if (sb2.tag == "Enemy")
+        var hitObj = other.gameObject.transform.parent.gameObject;
+        if (hitObj.tag == "Enemy")
         {
 
             float max = Player.instance.attribute.demageValue * (1 + Player.instance.attribute.floatDemage);
             float min = Player.instance.attribute.demageValue * (1 - Player.instance.attribute.floatDemage);
             //浮动范围
-            float S1 = UnityEngine.Random.Range(min, max);
-            bool cr = UnityEngine.Random.Range(0, 1.0f) < Player.instance.attribute.critRate ? false : true;
+            float demageValue = UnityEngine.Random.Range(min, max);
+            bool noCrit = UnityEngine.Random.Range(0, 1.0f) < Player.instance.attribute.critRate ? false : true;
             
-            if (cr == true)
+            if (noCrit == true)
             {
                 
-                sb2.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
+                hitObj.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
                 {
-                    value = (int)S1,
+                    value = (int)demageValue,
                     type = FloatCanvas.NumberType.Yellow
                 });
-                if (sb2.GetComponent<EnemyBase>().attribute.hp >= 0)
+                if (hitObj.GetComponent<EnemyBase>().attribute.hp >= 0)
                 {
-                    sb2.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter()
+                    hitObj.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter()
                     {
                         time = 3f
                     });
@@ -49,17 +49,17 @@ public class GoldSXBullet : MonoBehaviour
             }
             else
             {
-                S1 *= Player.instance.attribute.cirtScale;
+                demageValue *= Player.instance.attribute.cirtScale;
                
-                sb2.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
+                hitObj.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter()
                 {
-                    value = (int)S1,
+                    value = (int)demageValue,
                     type = FloatCanvas.NumberType.Yellow
                 });
 
-                if (sb2.GetComponent<EnemyBase>().attribute.hp >= 0)
+                if (hitObj.GetComponent<EnemyBase>().attribute.hp >= 0)
                 {
-                    sb2.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter()
+                    hitObj.SendMessage("Msg_Blackout", new EnemyBase.Msg_Blackout_Parameter()
                     {
                         time = 3f
                     });

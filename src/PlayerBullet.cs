@@ -50,8 +50,8 @@ public class PlayerBullet : MonoBehaviour {
             float maxDemage = Player.instance.attribute.demageValue * (1 + Player.instance.attribute.floatDemage);
             float minDemage = Player.instance.attribute.demageValue * (1 - Player.instance.attribute.floatDemage);
             float demageValue = Random.Range(minDemage, maxDemage);
-            bool boolecnRate = Random.Range(0, 1f) < Player.instance.attribute.critRate ? true : false;
-            if (!boolecnRate)
+            bool isCrit = Random.Range(0, 1f) < Player.instance.attribute.critRate ? true : false;
+            if (!isCrit)
             {
                 ob.SendMessage("Msg_DeHP", new EnemyBase.Msg_DeHP_Parameter { value = (int)(demageValue * scale), type = FloatCanvas.NumberType.White });
             }
