@@ -2,7 +2,7 @@
  * Teleports the enemy next to the target in two timed phases, then succeeds. A 0.35-second DOTween
  * counter plays the smoke clip and leaves a smoke object at the starting spot. When it completes,
  * a 0.67-second counter moves the enemy 0.6 units beside the target. That counter's completion
- * destroys the smoke and sets r, which OnUpdate turns into Success.
+ * destroys the smoke and sets arrived, which OnUpdate turns into Success.
  */
 using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;
@@ -16,7 +16,7 @@ public class AFlash : Action
     public EnemyBase enemyBase;
 
     Vector3 pos;
-    bool r;
+    bool arrived;
 
     public override void OnAwake()
     {
@@ -27,7 +27,7 @@ public class AFlash : Action
     {
         GameObject pObj = null;
         pos = transform.position;
-        r = false;
+        arrived = false;
 
         float t = 0, mt = 0;
 
@@ -86,7 +86,7 @@ public class AFlash : Action
             {
                 // The smoke object is removed here, after the full 1.02 seconds of both counters.
                 Destroy(pObj);
-                r = true;
+                arrived = true;
             });
 
         });
@@ -94,7 +94,7 @@ public class AFlash : Action
 
     public override TaskStatus OnUpdate()
     {
-        return r ? TaskStatus.Success : TaskStatus.Running;
+        return arrived ? TaskStatus.Success : TaskStatus.Running;
     }
 
 

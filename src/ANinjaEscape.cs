@@ -13,12 +13,12 @@ public class ANinjaEscape : Action
 {
 
     EnemyBase enemyBase;
-    bool b;
+    bool escaped;
 
     public override void OnAwake()
     {
         enemyBase = GetComponent<EnemyBase>();
-        b = false;
+        escaped = false;
     }
 
     public override void OnStart()
@@ -38,9 +38,9 @@ public class ANinjaEscape : Action
 
                 // Right and left have even odds, and the position is set directly rather than
                 // through the rigidbody.
-                bool f = (UnityEngine.Random.Range(0f, 1f) >= 0.5f) ? true : false;
+                bool toRight = (UnityEngine.Random.Range(0f, 1f) >= 0.5f) ? true : false;
 
-                if (f)
+                if (toRight)
                 {
                     transform.position = transform.position + new Vector3(GetComponent<EnemyBase>().attribute.spyDistance, 0, 0);
                 }
@@ -53,7 +53,7 @@ public class ANinjaEscape : Action
                 pObj.transform.position = transform.position;
             }).OnComplete(() =>
             {
-                b = true;
+                escaped = true;
                 // The cast truncates: maxHp 95 gives 28.5, which heals 28.
                 int addHp = (int)(enemyBase.attribute.maxHp * 0.3f);
                 
@@ -67,6 +67,6 @@ public class ANinjaEscape : Action
     public override TaskStatus OnUpdate()
     {
         // Both branches return Running, so the task ends only when the tree aborts it.
-        return b ? TaskStatus.Running : TaskStatus.Running;
+        return escaped ? TaskStatus.Running : TaskStatus.Running;
     }
 }
