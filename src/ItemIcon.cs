@@ -40,7 +40,7 @@ public class ItemIcon : MonoBehaviour,IDragHandler,IBeginDragHandler,IEndDragHan
 	{
         GameObject target = eventData.pointerEnter;
 		if (target && target.tag =="UI_ItemSSolt" && target.transform.childCount == 0) {
-            if(itemName =="RedCrystal" && RedCrystal.t )
+            if(itemName =="RedCrystal" && RedCrystal.equipped )
             {
                 transform.SetParent(pParent);
 
@@ -48,9 +48,9 @@ public class ItemIcon : MonoBehaviour,IDragHandler,IBeginDragHandler,IEndDragHan
                 canvasGroup.blocksRaycasts = true;
                 return;
             }
-            else if(itemName == "RedCrystal" && RedCrystal.t ==false )
+            else if(itemName == "RedCrystal" && RedCrystal.equipped ==false )
             {
-               RedCrystal.t = true;
+               RedCrystal.equipped = true;
             }
 
             transform.SetParent (target.transform);

@@ -7,7 +7,7 @@ public class RedCrystal : ItemBase
 {
     public GameObject preCrystal;
     public static GameObject crystal;
-    public static bool t;
+    public static bool equipped;
 
     int count = 0;
     Vector3 pos = Vector3.zero;
@@ -16,7 +16,7 @@ public class RedCrystal : ItemBase
     public override void Effect()
     {
 
-        t = true;
+        equipped = true;
 
     }
     public override void ActiveFunc()
@@ -24,7 +24,7 @@ public class RedCrystal : ItemBase
         if (crystal != null)
         {
             Player.instance.transform.position = crystal.transform.position;
-            t = false;
+            equipped = false;
 
             Destroy(this.gameObject);
             Destroy(crystal);
@@ -40,7 +40,7 @@ public class RedCrystal : ItemBase
         else if (count == 1)
         {
             Player.instance.transform.position = pos;
-            t = false;
+            equipped = false;
             Destroy(this.gameObject);
             Destroy(crystal);
         }

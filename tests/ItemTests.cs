@@ -39,7 +39,7 @@ public class ItemTests : GameTest
     public void BagFillsTheFirstFreeSlotIconsMoveAndSwapAndOnlyOneRedCrystalIsEquipped()
     {
         Start("GameScene");
-        RedCrystal.t = false;
+        RedCrystal.equipped = false;
         Run("wait 0.02", Add(14), Add(14), Add(0), "wait 0.02", Open, "call UICanvas/PlayerPanel OnItemButtonClick");
         var cup = Get<ItemIcon>(Bag(2));
         Assert.Equal(("BloodCup", 0, 20f, ItemBase.EffectType.Double), (cup.itemName, cup.itemID, cup.coolTime, cup.effectType));
@@ -206,7 +206,7 @@ public class ItemTests : GameTest
         Run("put Player 2 0.16", "wait 10.1", "click " + Buttons + "/itemSolt0/RedCrystal(Clone)", "wait 0.02");
         Assert.Equal(0, P.transform.position.x, 2);
         Assert.True(RedCrystal.crystal == null);
-        Assert.False(RedCrystal.t);
+        Assert.False(RedCrystal.equipped);
         Run(Open, Add(14), "wait 0.02", "call UICanvas/PlayerPanel OnItemButtonClick", $"drag {Bag(0)} {Equip(1)}");
         Assert.Equal(0, Find(Equip(0)).transform.childCount);
         Assert.Equal(1, Find(Equip(1)).transform.childCount);
@@ -337,7 +337,7 @@ public class ItemTests : GameTest
     static string Equipped(params int[] ids)
     {
         Start("GameScene");
-        RedCrystal.t = false;
+        RedCrystal.equipped = false;
         var c = new List<string> { "wait 0.02" };
         foreach (int id in ids) c.Add(Add(id));
         c.AddRange(new[] { "wait 0.02", Open, "call UICanvas/PlayerPanel OnItemButtonClick" });
