@@ -1,4 +1,4 @@
-// The enemy jobs (J19–J22) driven through GameScene, then the rules they rest on.
+// The enemy jobs driven through GameScene, then the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
